@@ -78,6 +78,7 @@ public class LevelManager : MonoBehaviour
         // throws.
         selectedCar = PlayerPrefs.GetInt("SelectedVehicle",0);
         Current = GameManager.Instance.CurrentLevel;
+        GameManager.Instance.GameStatus = null;
     }
 
     void Start ()
@@ -88,6 +89,7 @@ public class LevelManager : MonoBehaviour
         rccCamera.GetComponent<RCC_Camera>().SetPlayerCar(PlayerMain.transform.GetChild(selectedCar).gameObject);
         SpawnPlayer();
         ActivateLevel();
+        TimeBased();
         // Sets timeScale to 0, so the level stays frozen until HideInstruction runs.
         ShowInstruction();  // pause
 

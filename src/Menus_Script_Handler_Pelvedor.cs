@@ -140,6 +140,7 @@ public class Menus_Script_Handler_Pelvedor : MonoBehaviour, IGSSInAppPurchases, 
     }
     public void WatchVideoYes()
     {
+        showRewardedAd(3);
     }
 
     #region RewardedVideoCallbacks
@@ -216,7 +217,6 @@ public class Menus_Script_Handler_Pelvedor : MonoBehaviour, IGSSInAppPurchases, 
         {
             CustomAnalytics.logDesignEvent("User watched video for Nos");
             AddNosInwithAnimation(3);
-            LoadGamePlayScene();
         }
     }
 

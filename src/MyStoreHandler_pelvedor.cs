@@ -174,7 +174,7 @@ public class MyStoreHandler_pelvedor : MonoBehaviour, IGSSInAppPurchases, Reward
         {
             CustomAnalytics.logDesignEvent("In Apps Purchased Successfully Unlock All Levels");
 
-            PlayerPrefs.GetInt("unlockLevel", 10);
+            PlayerPrefs.SetInt("unlockLevel", 10);
             Menus_Script_Handler_Pelvedor.msh.levelCheck();
         }
         if (Id.Equals(GSSInAppPurchases.instance.SKUS[2].ID))

@@ -71,7 +71,7 @@ using RGSK;
 	public void PurchaseSuccessful(string sku)
 	{
 		// SKU index n grants inventory id n-2, up to SKU 8; SKUs 8 and 9 both grant id 6, SKU 10
-		// grants nothing and SKU 11 calls LevelsManager.
+		// unlocks everything and SKU 11 calls LevelsManager.
 		if (sku.Equals(PELDERIXInAppPurchases.instance.SKUS[2].ID))
 			UpdateInventory(0);
 		else if (sku.Equals(PELDERIXInAppPurchases.instance.SKUS[3].ID))
@@ -90,6 +90,7 @@ using RGSK;
 			UpdateInventory(6);
 		else if (sku.Equals(PELDERIXInAppPurchases.instance.SKUS[10].ID))
 		{
+			UnlockEveryThing();
 		}
 		else if (sku.Equals(PELDERIXInAppPurchases.instance.SKUS[11].ID))
 			LevelsManager();
@@ -111,6 +112,7 @@ using RGSK;
 
 	void LevelsManager()
 	{
+		PlayerPrefs.SetString(GameConstant.unlockAllepisode, "yes");
 	}
 	void unlockCar(int id)
 	{
