@@ -21,6 +21,7 @@ public static class Program
 
         SceneManager.LoadScene(Scenes.Splash);
         EngineHost.Step();
+        Say("splash");
         EngineHost.Run(1);
         Say("menu open");
 
@@ -56,7 +57,9 @@ public static class Program
 
         SceneManager.LoadScene(Scenes.StuntLevelSelect);
         EngineHost.Run(1);
-        UnityEngine.Object.FindObjectOfType<LevelSelect>().PlayLevel(1);
+        var select = UnityEngine.Object.FindObjectOfType<LevelSelect>();
+        Say("stunt level select, level 2 open: " + select.LevelButtons[1].interactable);
+        select.PlayLevel(1);
         EngineHost.Run(1);
         Say("stunt level " + GameManager.Instance.CurrentLevel + ", instruction shown, time scale " + Time.timeScale);
 

@@ -21,7 +21,7 @@ namespace UnityEngine
     }
 
     public enum KeyCode { Escape }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved }
     public enum RuntimePlatform { Android }
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
