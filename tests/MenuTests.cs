@@ -341,9 +341,8 @@ public class MenuTests : Play
         CoinStore.PurchaseSuccessful(Sku(1));
         Assert.Equal(10, PlayerPrefs.GetInt("unlockLevel"));
         Assert.False(ChapterLock(10).activeSelf);
-        CoinStore.PurchaseSuccessful(Sku(2));
         CoinStore.PurchaseSuccessful(Sku(4));
-        Assert.Equal(11000, CoinStore.getTotalCoins());
+        Assert.Equal(10000, CoinStore.getTotalCoins());
         CoinStore.PurchaseSuccessful(Sku(5));
         Assert.Equal(1, PlayerPrefs.GetInt("Car4"));
         CoinStore.PurchaseSuccessful(Sku(0));

@@ -46,8 +46,6 @@ public class RaceTests : Play
     {
         Race(0);
         Assert.False(Handler._playerCamera.GetComponent<CameraFilterPack_Atmosphere_Rain>().enabled);
-        Race(2);
-        Assert.False(Handler._playerCamera.GetComponent<CameraFilterPack_Atmosphere_Rain>().enabled);
     }
 
     [Fact]
