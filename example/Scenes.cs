@@ -310,8 +310,8 @@ public static class Scenes
         {
             manager.Levels[i].SpawnPoint = Make("SpawnPoint", manager.Levels[i].LevelObject).transform;
             manager.Levels[i].SpawnPoint.position = new Vector3(0, 0, 100 * i);
+            Make("PlayerStart", manager.Levels[i].LevelObject, tag: "PlayerStart").transform.position = new Vector3(0, 0, 100 * i);
         }
-        Make("PlayerStart", tag: "PlayerStart");
         Add<CheckPoint_Respawn>("FallTrigger").gameObject.AddComponent<BoxCollider>();
         for (int i = 1; i <= 2; i++)
         {

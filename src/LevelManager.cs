@@ -277,6 +277,7 @@ public class LevelManager : MonoBehaviour
 
     public void ResumeGame()
     {
+        AudioListener.pause = false;
         Time.timeScale = 1;
     }
 

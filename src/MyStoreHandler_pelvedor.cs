@@ -175,6 +175,8 @@ public class MyStoreHandler_pelvedor : MonoBehaviour, IGSSInAppPurchases, Reward
             CustomAnalytics.logDesignEvent("In Apps Purchased Successfully Unlock All Levels");
 
             PlayerPrefs.SetInt("unlockLevel", 10);
+            Menus_Script_Handler_Pelvedor.msh.unlockAllButton.SetActive(false);
+            Menus_Script_Handler_Pelvedor.msh.rewardedAdsButton.SetActive(false);
             Menus_Script_Handler_Pelvedor.msh.levelCheck();
         }
         if (Id.Equals(GSSInAppPurchases.instance.SKUS[2].ID))

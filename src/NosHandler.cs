@@ -55,6 +55,7 @@ public class NosHandler : MonoBehaviour
 			if (RewardedNos != PlayerPrefs.GetInt(GameConstant.rewardedNos))
 			{
 				RewardedNos = PlayerPrefs.GetInt(GameConstant.rewardedNos);
+				updateUi();
 			}
 			if (tankLimit != PlayerPrefs.GetFloat(GameConstant.tankLimit, 0.7f))
 			{

@@ -341,6 +341,7 @@ public class MenuTests : Play
         CoinStore.PurchaseSuccessful(Sku(1));
         Assert.Equal(10, PlayerPrefs.GetInt("unlockLevel"));
         Assert.False(ChapterLock(10).activeSelf);
+        Assert.False(Menu.unlockAllButton.activeSelf || Menu.rewardedAdsButton.activeSelf);
         CoinStore.PurchaseSuccessful(Sku(4));
         Assert.Equal(10000, CoinStore.getTotalCoins());
         CoinStore.PurchaseSuccessful(Sku(5));

@@ -114,6 +114,9 @@ public class RaceTests : Play
         Assert.Equal(1, Car.nitroCapacity);
         Assert.Equal(1, PlayerPrefs.GetInt(GameConstant.rewardedNos));
         Assert.Equal("1", NosHandler._noshandler.rewardedNosCounter.text);
+        PlayerPrefs.SetInt(GameConstant.rewardedNos, 5);
+        EngineHost.Run(0.2f);
+        Assert.Equal("5", NosHandler._noshandler.rewardedNosCounter.text);
     }
 
     [Fact]

@@ -56,6 +56,11 @@ public class StuntTests : Play
         Assert.False(Dialogs.Instruction_Panel.activeSelf);
         Assert.Equal(1, Time.timeScale);
         Assert.False(AudioListener.pause);
+
+        Car.transform.position = new Vector3(0, -50, 150);
+        EngineHost.Trigger(Find("FallTrigger"), Car);
+        Manager.WatchVideoClicked();
+        Assert.Equal(new Vector3(0, 0, 100), Car.transform.position);
     }
 
     [Fact]
@@ -115,7 +120,7 @@ public class StuntTests : Play
         Manager.PauseGame();
         Assert.True(Time.timeScale < 0.001f && AudioListener.pause);
         Manager.ResumeGame();
-        Assert.Equal(1, Time.timeScale);
+        Assert.True(Time.timeScale == 1 && !AudioListener.pause);
 
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Step();
