@@ -32,11 +32,11 @@ using UnityEngine.SceneManagement;
 
     void Awake()
     {
-        // The saved episode picks both the level prefab and the skybox, so it must be a valid
-        // index into levelPrefabs and skyboxes.
+        // The saved episode picks the skybox, and the level prefab outside test mode, so it must be
+        // a valid index into levelPrefabs and skyboxes.
         selectedChapter = PlayerPrefs.GetInt(GameConstant.selectedChapter);
         episdoe = PlayerPrefs.GetInt(GameConstant.selectedEpisode);
-        totalLevels_Parent = Instantiate(levelPrefabs[episdoe], levelPos.position, Quaternion.identity) as GameObject;
+        totalLevels_Parent = Instantiate(levelPrefabs[testMode ? selectedLevel_Prefs : episdoe], levelPos.position, Quaternion.identity) as GameObject;
 
         // Init Static Script
         gsh = this;
@@ -93,12 +93,12 @@ using UnityEngine.SceneManagement;
 	*/
     void loadNextLevel(int levelNumber)
     {
-        levelPrefabs[levelNumber].SetActive(true);
+        totalLevels_Parent.SetActive(true);
     }
 
     public LevelViewModel_Handler returnCurrentLevelViewModel()
     {
-        LevelViewModel_Handler levelScripthandle_level2 = levelPrefabs[selectedLevel_Prefs].GetComponent<LevelViewModel_Handler>();
+        LevelViewModel_Handler levelScripthandle_level2 = totalLevels_Parent.GetComponent<LevelViewModel_Handler>();
         return levelScripthandle_level2;
     }
 

@@ -23,7 +23,7 @@ public class MainCameraCineMatic : MonoBehaviour
     { // using loop when called it generate random number and compare if this number not equal to previousRandomNumner to avoid repeating the same animation twice
         while (previousRandomNumner == RandomNumber)
         {
-            RandomNumber = Random.Range(0, 5);
+            RandomNumber = Random.Range(0, 6);
         }
         if (RandomNumber == 0)
         {

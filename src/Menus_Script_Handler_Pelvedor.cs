@@ -179,8 +179,8 @@ public class Menus_Script_Handler_Pelvedor : MonoBehaviour, IGSSInAppPurchases, 
     IEnumerator waitTillAnimationOver(int NosAmount)
     {
         nosAnimationGameObject.SetActive(true);
-        nosAnimationComponent.Play(coinanimationclip.name);
-        yield return new WaitForSecondsRealtime(coinanimationclip.length);
+        nosAnimationComponent.Play(nosanimationclip.name);
+        yield return new WaitForSecondsRealtime(nosanimationclip.length);
         nosAnimationGameObject.SetActive(false);
 
         SetRewardedNos(NosAmount);
@@ -313,7 +313,7 @@ public class Menus_Script_Handler_Pelvedor : MonoBehaviour, IGSSInAppPurchases, 
             case 3:
                 QualitySettings.SetQualityLevel(5, false);
                 QualitySettings.vSyncCount = 0;  // VSync must be disabled
-                QualitySettings.antiAliasing = 1;
+                QualitySettings.antiAliasing = 2;
 
                 break;
 

@@ -48,18 +48,18 @@ public class NosHandler : MonoBehaviour
 		// within a few frames.
 		if (Time.frameCount % 5 == 0)
 		{
-			if (pickUpFactor != PlayerPrefs.GetFloat(GameConstant.nosPickUpFactor, 0.7f))
+			if (pickUpFactor != PlayerPrefs.GetFloat(GameConstant.nosPickUpFactor, 0.6f))
 			{
-				pickUpFactor = PlayerPrefs.GetFloat(GameConstant.nosPickUpFactor, 0.7f);
+				pickUpFactor = PlayerPrefs.GetFloat(GameConstant.nosPickUpFactor, 0.6f);
 			}
 			if (RewardedNos != PlayerPrefs.GetInt(GameConstant.rewardedNos))
 			{
 				RewardedNos = PlayerPrefs.GetInt(GameConstant.rewardedNos);
 				updateUi();
 			}
-			if (tankLimit != PlayerPrefs.GetFloat(GameConstant.tankLimit, 0.7f))
+			if (tankLimit != PlayerPrefs.GetFloat(GameConstant.tankLimit, defaultTankLimit))
 			{
-				tankLimit = PlayerPrefs.GetFloat(GameConstant.tankLimit, 0.7f);
+				tankLimit = PlayerPrefs.GetFloat(GameConstant.tankLimit, defaultTankLimit);
 			}
 		}
 		// This runs every frame while the tank is empty, so each frame can start another refill

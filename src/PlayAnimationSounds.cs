@@ -43,8 +43,7 @@ public class PlayAnimationSounds : MonoBehaviour
 	}
 	public void ShowNotificaiton()
 	{
-		// Random.Range with integers excludes the upper bound, so r is always 1.
-		int r = Random.Range(1, 2);
+		int r = Random.Range(1, 3);
 		// This needs assignPlayer to have found a car first, otherwise _playerControllerstat is
 		// null.
 		if (_playerControllerstat.rank > 1)

@@ -198,7 +198,7 @@ public class MenuTests : Play
         Assert.Equal(3, QualitySettings.GetQualityLevel());
         Menu.changeQuality_Settings(3);
         Assert.Equal(5, QualitySettings.GetQualityLevel());
-        Assert.Equal(1, QualitySettings.antiAliasing);
+        Assert.Equal(2, QualitySettings.antiAliasing);
 
         Menu.volumeSilder_ref.value = 0.4f;
         SoundManager_Script._instance.changeVolume();
@@ -443,15 +443,18 @@ public class MenuTests : Play
     {
         Open(Scenes.MainMenu);
         var camera = Object.FindObjectOfType<MainCameraCineMatic>();
-        var names = new[] { "PlayOne", "PlaySecond", "PlayThird", "PlayFourth", "PlayFifth" };
+        var names = new[] { "PlayOne", "PlaySecond", "PlayThird", "PlayFourth", "PlayFifth", "PlaySixth" };
         string last = null;
-        for (int i = 0; i < 20; i++)
+        var played = new System.Collections.Generic.HashSet<string>();
+        for (int i = 0; i < 100; i++)
         {
             camera.ChangeAniamtion();
             var playing = names.Single(n => camera.animator.GetBool(n));
             Assert.NotEqual(last, playing);
             last = playing;
+            played.Add(playing);
         }
+        Assert.Equal(names.Length, played.Count);
         Assert.True(camera.FadeInOutImage.activeSelf);
         EngineHost.Run(1.9f);
         Assert.False(camera.FadeInOutImage.activeSelf);

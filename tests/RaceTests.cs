@@ -18,11 +18,12 @@ public class RaceTests : Play
         var music = SoundManager_Script._instance.transform.GetChild(0).GetComponent<AudioSource>();
         Assert.Equal("GamePlay", Scene);
         Assert.False(music.isPlaying);
-        Assert.True(Handler.levelPrefabs[1].activeSelf);
-        Assert.False(Handler.levelPrefabs[0].activeSelf);
+        Assert.Equal("Level2", Handler.totalLevels_Parent.name);
+        Assert.True(Handler.totalLevels_Parent.activeSelf);
+        Assert.False(Handler.levelPrefabs[1].activeSelf);
         Assert.Same(Handler.skyboxes[1], RenderSettings.skybox);
         Assert.True(Handler._playerCamera.GetComponent<CameraFilterPack_Atmosphere_Rain>().enabled);
-        Assert.Same(Handler.levelPrefabs[1].GetComponent<LevelViewModel_Handler>(), Handler.returnCurrentLevelViewModel());
+        Assert.Same(Handler.totalLevels_Parent.GetComponent<LevelViewModel_Handler>(), Handler.returnCurrentLevelViewModel());
         EngineHost.Run(1);
         Assert.Equal(Time.time * .4f, RenderSettings.skybox.GetFloat("_Rotation"));
 
@@ -124,6 +125,8 @@ public class RaceTests : Play
     {
         Race(0);
         EngineHost.Run(1);
+        Assert.Equal(0.6f, NosHandler._noshandler.pickUpFactor);
+        Assert.Equal(1f, NosHandler._noshandler.tankLimit);
         Car.nitroCapacity = 0;
         EngineHost.Run(0.2f);
         Assert.Equal(0, Car.nitroCapacity);
@@ -210,7 +213,7 @@ public class RaceTests : Play
         Assert.False(notifications.nosNotificaiton.activeSelf);
         Car.GetComponent<Statistics>().rank = 2;
         notifications.ShowNotificaiton();
-        Assert.True(notifications.nosNotificaiton.activeSelf);
+        Assert.True(notifications.nosNotificaiton.activeSelf || notifications.nosTankNotificaiton.activeSelf);
     }
 
     [Fact]
