@@ -36,7 +36,7 @@ using UnityEngine.SceneManagement;
         // a valid index into levelPrefabs and skyboxes.
         selectedChapter = PlayerPrefs.GetInt(GameConstant.selectedChapter);
         episdoe = PlayerPrefs.GetInt(GameConstant.selectedEpisode);
-        totalLevels_Parent = Instantiate(levelPrefabs[testMode ? selectedLevel_Prefs : episdoe], levelPos.position, Quaternion.identity) as GameObject;
+        totalLevels_Parent = Instantiate(levelPrefabs[testMode ? selectedLevel_Prefs : episdoe], levelPos.position, Quaternion.identity);
 
         // Init Static Script
         gsh = this;
@@ -98,8 +98,7 @@ using UnityEngine.SceneManagement;
 
     public LevelViewModel_Handler returnCurrentLevelViewModel()
     {
-        LevelViewModel_Handler levelScripthandle_level2 = totalLevels_Parent.GetComponent<LevelViewModel_Handler>();
-        return levelScripthandle_level2;
+        return totalLevels_Parent.GetComponent<LevelViewModel_Handler>();
     }
 
     /*

@@ -66,8 +66,7 @@ public class MyStoreHandler_pelvedor : MonoBehaviour, IGSSInAppPurchases, Reward
 
     public int getTotalCoins()
     {
-        int total_Coins = PlayerPrefs.GetInt("totalCoins_Earned");
-        return total_Coins;
+        return PlayerPrefs.GetInt("totalCoins_Earned");
     }
     public void disableStore()
     {

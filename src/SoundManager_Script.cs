@@ -66,7 +66,7 @@ public class SoundManager_Script : MonoBehaviour {
 	// Sounds code Function
 	public void playMusic_MM()
 	{
-		// Random.Range with floats' int overload excludes the max, so any index from 0 to Length-1
+		// Random.Range's int overload excludes the max, so any index from 0 to Length-1
 		// can come up. An empty mmSound array throws here.
 		transform.GetChild(0).GetComponent<AudioSource> ().clip = mmSound [Random.Range (0, mmSound.Length)];
 		// Stops a win or lose jingle still playing on child 3 so it does not overlap the menu
@@ -159,7 +159,6 @@ public class SoundManager_Script : MonoBehaviour {
 	}
 	public  void TextComeInSound()
 	{
-		int r = Random.Range(1, 2);
 		transform.GetChild(2).GetComponent<AudioSource>().clip = textComingIn;
 
 		transform.GetChild(2).GetComponent<AudioSource>().Play();
